@@ -154,6 +154,9 @@ public class GameManager : MonoBehaviour {
 
     public void Revive()
     {
+        // Play goes on, so the reload that GameOver scheduled is called off.
+        CancelInvoke("Restart");
+        GameFinished = false;
         MenuManager.Revive();
         Player.Revive();
         Player2.Revive();

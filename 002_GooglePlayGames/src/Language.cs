@@ -28,6 +28,8 @@ public class Language : MonoBehaviour
 
     public lang[] Texts;
 
+    [SerializeField] private string CountryLookupUrl = "http://freegeoip.net/json/";
+
     void Awake()
     {
         // Kept across scene loads so TextReader can always find it by the "Language" tag.
@@ -42,7 +44,7 @@ public class Language : MonoBehaviour
         if(PlayerPrefs.GetInt("LanguageSet") == 0)
         {
 
-            WWW myExtIPWWW = new WWW("http://freegeoip.net/json/");
+            WWW myExtIPWWW = new WWW(CountryLookupUrl);
             yield return myExtIPWWW;
             string myExtIP = myExtIPWWW.text;
 

@@ -63,6 +63,7 @@ public class MyPlayer : MonoBehaviour {
 		GravityS = Body.gravityScale;
 		Body.gravityScale = 0;
 		FirstPos = new Vector2(transform.position.x, transform.position.y);
+		FirsPos = transform.position.y;
 	}
 	
 	public void GameStart()
@@ -302,8 +303,24 @@ public class MyPlayer : MonoBehaviour {
 		WaitWallContact = false;
 	}
 	
+	/// <summary>
+	/// Undoes Die where the ball stopped and launches it again as RunGameStart does; the revive
+	/// circle is on for a moment to clear the obstacles around it.
+	/// </summary>
 	public void Revive()
 	{
+		isDead = false;
+		SR.enabled = true;
+		gameObject.layer = 0;
+		HighLight.enabled = true;
+		ReviveCircle.enabled = true;
+		Invoke("HideReviveCircle", 1f);
+		RunGameStart();
+	}
+	
+	void HideReviveCircle()
+	{
+		ReviveCircle.enabled = false;
 	}
 	
 	void Die()
