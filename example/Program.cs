@@ -156,8 +156,12 @@ public static class Program
         Text Label(string name, GameObject parent, string text = "") => Add<Text>(Make(name, parent), new { text });
         var font = new Font { name = "EnFont" };
         var otherFont = new Font { name = "OtherFont" };
-        void Translated(string name, GameObject parent, int code) =>
-            Add<TextReader>(Make(name, parent, tag: "Texts"), new { textCode = code, isUI = true, myText = Label(name, parent), EnFont = font, OtherFont = otherFont });
+        void Translated(string name, GameObject parent, int code)
+        {
+            var text = Label(name, parent);
+            text.gameObject.tag = "Texts";
+            Add<TextReader>(text.gameObject, new { textCode = code, isUI = true, myText = text, EnFont = font, OtherFont = otherFont });
+        }
 
         var main = Panel("MainMenu", active: true);
         Add<Animator>(main);

@@ -13,6 +13,8 @@ static class Game
 {
     static StringWriter output;
     public static string Printed => output.ToString();
+    /// <summary>Where the next launch looks up the country; no server listens there unless a test starts one.</summary>
+    public static string LookupUrl;
     public static int Today => DateTime.Today.Year * 10000 + DateTime.Today.Month * 100 + DateTime.Today.Day;
 
     /// <summary>Empty prefs but those given; the country lookup is done unless LanguageSet is given as 0.</summary>
@@ -22,7 +24,8 @@ static class Game
         PlayerPrefs.SetInt("LanguageSet", 1);
         PlayerPrefs.SetInt("AdsDay", Today);
         foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
-        if (Environment.GetEnvironmentVariable("GEO_URL") == null) Environment.SetEnvironmentVariable("GEO_URL", "http://127.0.0.1:9/");
+        Environment.SetEnvironmentVariable("GEO_URL", LookupUrl ?? "http://127.0.0.1:9/");
+        LookupUrl = null;
         output = new StringWriter();
         Console.SetOut(output);
         Program.Launch();
