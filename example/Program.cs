@@ -76,6 +76,8 @@ public static class Program
         Console.WriteLine("menus " + string.Join(" ", Enumerable.Range(0, canvas.childCount).Select(i => canvas.GetChild(i).gameObject).Where(g => g.activeSelf)));
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>()) Console.WriteLine("text " + t.name + ": " + t.text);
         foreach (var t in UnityEngine.Object.FindObjectsOfType<TextMesh>()) Console.WriteLine("text " + t.name + ": " + t.text);
+        foreach (var r in UnityEngine.Object.FindObjectsOfType<RectTransform>()) Console.WriteLine("list " + r.name + " " + r.anchoredPosition);
+        foreach (var i in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.sprite != null)) Console.WriteLine("image " + i.name + ": " + i.sprite.name);
         foreach (var b in UnityEngine.Object.FindObjectsOfType<Button>()) Console.WriteLine("button " + b.name + (b.interactable ? "" : " disabled"));
         Console.WriteLine("prefs " + string.Join(" ", PlayerPrefs.Values.Select(p => p.Key + "=" + p.Value)));
     }
@@ -125,6 +127,7 @@ public static class Program
         var assets = Make("Assets", active: false);
         var palette = new[] { new Color(0.9f, 0.3f, 0.3f), new Color(0.3f, 0.7f, 0.9f), new Color(0.4f, 0.8f, 0.4f), new Color(0.9f, 0.8f, 0.3f),
             new Color(0.6f, 0.4f, 0.9f), new Color(0.9f, 0.5f, 0.2f), new Color(0.3f, 0.3f, 0.3f) };
+        var shades = palette.Reverse().ToArray();
         var levels = new GameObject[250];
         for (int i = 0; i < levels.Length; i++)
         {
@@ -224,7 +227,7 @@ public static class Program
             {
                 Velocity = 8f, DirectionVelocity = 2f, DirectionForce = 3f, Map = map, Blue = blue,
                 ReviveCircle = Add<Collider2D>(circle, new { enabled = false }), HighLight = Add<SpriteRenderer>(Make("HighLight", b)),
-                ColorSet1 = palette, ColorSet2 = palette, ColorSet3 = palette,
+                ColorSet1 = shades, ColorSet2 = shades, ColorSet3 = shades,
             });
         }
         var bluePlayer = Ball("BlueBall", -0.5f, true);

@@ -71,6 +71,21 @@ public class PlayTests
     }
 
     [Fact]
+    public void TheLevelsNamedInMyPlayerChangeColoursOnContacts()
+    {
+        Launch(("LastLevel", 8));
+        var blue = Find("BlueBall").GetComponent<MyPlayer>();
+        Do("send GameManager GameStart", "wait 0.1", "hit RightWall");
+        Assert.Equal(Field<Color[]>(blue, "ColorSet3")[1], Find("Main Camera").GetComponent<Camera>().backgroundColor);
+        Launch(("LastLevel", 10));
+        Do("send GameManager GameStart", "wait 0.1", "hit RightWall");
+        Assert.Equal(Field<Color[]>(blue, "ColorSet2")[1], Field<Material>(Find("MapGenerator").GetComponent<MapGenerator>(), "WallMaterial").color);
+        Launch(("LastLevel", 33));
+        Do("send GameManager GameStart", "wait 0.1", "hit RedBall");
+        Assert.Equal(Field<Color[]>(blue, "ColorSet1")[1], Find("BlueBall").GetComponent<SpriteRenderer>().color);
+    }
+
+    [Fact]
     public void AnObstacleKillsBothBallsSavesTheScoreAndReloads()
     {
         Launch(("BestScore", 5));
