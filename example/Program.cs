@@ -40,9 +40,10 @@ public static class Program
     {
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return;
-        var target = w.Length > 1 && w[0] != "wait" && w[0] != "swipe" ? GameObject.Find(w[1]) : null;
+        bool named = w.Length > 1 && w[0] != "wait" && w[0] != "swipe";
+        var target = named ? GameObject.Find(w[1]) : null;
         var ball = GameObject.Find(w.Contains("red") ? "RedBall" : "BlueBall");
-        if (w.Length > 1 && w[0] != "wait" && w[0] != "swipe" && (target == null || ball == null))
+        if (named && target == null)
             Console.WriteLine("no active object " + w[1]);
         else switch (w[0])
         {

@@ -89,7 +89,7 @@ namespace UnityEngine
                 }
             }
 
-            foreach (var o in doomed.ToList()) Drop((o as Component)?.gameObject ?? (GameObject)o);
+            foreach (var o in doomed.ToList()) Drop((GameObject)o);
             doomed.Clear();
             Input.touches = new Touch[0];
             Input.keys = new KeyCode[0];

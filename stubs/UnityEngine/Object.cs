@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.doomed.Add(obj);
 
-        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
