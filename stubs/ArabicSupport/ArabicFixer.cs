@@ -10,16 +10,17 @@ namespace ArabicSupport
         // final), 4 joins both sides (isolated, final, initial, medial); 0 has none. The forms run on
         // from U+FE80 in this order.
         const string Counts = "122224242444442222444444440000004444444224";
-        static readonly Dictionary<char, int> Persian = new Dictionary<char, int>
+        // The Persian letters: their first form and their count of forms.
+        static readonly Dictionary<char, (int first, int count)> Persian = new Dictionary<char, (int, int)>
         {
-            { '\u067E', 0xFB56 * 10 + 4 }, { '\u0686', 0xFB7A * 10 + 4 }, { '\u0698', 0xFB8A * 10 + 2 },
-            { '\u06A9', 0xFB8E * 10 + 4 }, { '\u06AF', 0xFB92 * 10 + 4 }, { '\u06CC', 0xFBFC * 10 + 4 },
+            { '\u067E', (0xFB56, 4) }, { '\u0686', (0xFB7A, 4) }, { '\u0698', (0xFB8A, 2) },
+            { '\u06A9', (0xFB8E, 4) }, { '\u06AF', (0xFB92, 4) }, { '\u06CC', (0xFBFC, 4) },
         };
 
         static bool Forms(char c, out int first, out int count)
         {
             first = count = 0;
-            if (Persian.TryGetValue(c, out int p)) { first = p / 10; count = p % 10; return true; }
+            if (Persian.TryGetValue(c, out var p)) { (first, count) = p; return true; }
             if (c < '\u0621' || c > '\u064A') return false;
             first = 0xFE80;
             for (int i = 0; i < c - 0x0621; i++) first += Counts[i] - '0';

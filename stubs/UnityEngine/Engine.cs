@@ -91,8 +91,6 @@ namespace UnityEngine
 
             foreach (var o in doomed.ToList()) Drop((GameObject)o);
             doomed.Clear();
-            Input.touches = new Touch[0];
-            Input.keys = new KeyCode[0];
 
             if (sceneToLoad is int scene)
             {
@@ -126,14 +124,9 @@ namespace UnityEngine
             {
                 var mine = part.GetComponent<Collider2D>();
                 if (mine == null || !mine.enabled || !part.activeInHierarchy) continue;
-                if (trigger) { Message(part, "OnTriggerEnter2D", other); Message(b, "OnTriggerEnter2D", mine); }
-                else { Message(part, "OnCollisionEnter2D", new Collision2D(other)); Message(b, "OnCollisionEnter2D", new Collision2D(mine)); }
+                if (trigger) { Send(part, "OnTriggerEnter2D", new[] { other }, false); Send(b, "OnTriggerEnter2D", new[] { mine }, false); }
+                else { Send(part, "OnCollisionEnter2D", new[] { new Collision2D(other) }, false); Send(b, "OnCollisionEnter2D", new[] { new Collision2D(mine) }, false); }
             }
-        }
-
-        static void Message(GameObject target, string method, object arg)
-        {
-            foreach (var b in target.components.OfType<MonoBehaviour>().ToList()) Send(b, method, new[] { arg });
         }
 
         static void Load(int scene)
