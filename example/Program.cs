@@ -182,6 +182,8 @@ public static class Program
         Translated("LevelsText", setting, 2);
         Translated("GameOverText", gameOver, 3);
         Translated("PausedText", pause, 4);
+        var startText = Add<TextMesh>(Make("StartText", null, 0, 1, "Texts"));
+        Add<TextReader>(startText.gameObject, new { textCode = 1, isUI = false, myMesh = startText, EnFont = font, OtherFont = otherFont });
         var menu = Add<MenuManager>(canvas, new
         {
             MainMenu = main, SettingMenu = setting, GameOverMenu = gameOver, PlayMenu = play, PauseMenu = pause,

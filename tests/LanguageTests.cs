@@ -64,7 +64,7 @@ public class LanguageTests
         Do("send LanguageManager LanguageSelect 2");
         Assert.Equal(7, Pref("Language"));
         Assert.Equal("persian", Find("Flag").GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Assert.All(GameObject.FindGameObjectsWithTag("Texts"), t => Assert.Equal(ArabicFixer.Fix(Entry(Field<int>(t.GetComponent<TextReader>(), "textCode")).Persian, true, true), t.GetComponent<UnityEngine.UI.Text>().text));
+        Assert.All(GameObject.FindGameObjectsWithTag("Texts"), t => Assert.Equal(ArabicFixer.Fix(Entry(Field<int>(t.GetComponent<TextReader>(), "textCode")).Persian, true, true), t.GetComponent<UnityEngine.UI.Text>()?.text ?? t.GetComponent<TextMesh>().text));
         Do("send GameManager GameStart", "wait 0.4", "esc");
         Assert.Equal(ArabicFixer.Fix(Entry(4).Persian, true, true), Text("PausedText"));
     }

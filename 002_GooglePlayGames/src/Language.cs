@@ -50,7 +50,12 @@ public class Language : MonoBehaviour
 
             PlayerPrefs.SetInt("LanguageSet", 1);
 
-            // Matches country names anywhere in the response text. Checks run in order and a later
+            // Only the country_name field is kept, so a region or city named after a country
+            // (New Mexico) is not taken for it.
+            int countryAt = myExtIP.IndexOf("\"country_name\"");
+            myExtIP = countryAt > -1 ? myExtIP.Substring(countryAt).Split(',')[0] : "";
+
+            // Matches country names anywhere in that field. Checks run in order and a later
             // match overwrites an earlier one; with no match the stored language stays at its
             // default of 0 (english).
             if (myExtIP.IndexOf("Spain") > -1 || myExtIP.IndexOf("Argentina") > -1 || myExtIP.IndexOf("Colombia") > -1 || myExtIP.IndexOf("Mexico") > -1)

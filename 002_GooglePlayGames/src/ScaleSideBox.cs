@@ -16,6 +16,7 @@ public class ScaleSideBox : MonoBehaviour
     Vector2 scale;
 
     bool scaleActive;
+    float activeTime;
 
     void Start()
     {
@@ -26,6 +27,7 @@ public class ScaleSideBox : MonoBehaviour
 
     void ActiveMovement()
     {
+        activeTime = Time.time;
         scaleActive = true;
     }
 
@@ -34,11 +36,11 @@ public class ScaleSideBox : MonoBehaviour
     {
         if (scaleActive)
         {
-            // firstWait is subtracted so each ping-pong starts from its lowest value when movement
-            // begins. X and Y scale independently, each ranging from its starting value up to that
+            // The time movement began is subtracted so each ping-pong starts from its lowest value
+            // then. X and Y scale independently, each ranging from its starting value up to that
             // value plus its rate.
-            scale.x = FirstScale.x + Mathf.PingPong((Time.time - firstWait) * ScaleSpeed_X, ScaleRate_X);
-            scale.y = FirstScale.y + Mathf.PingPong((Time.time - firstWait) * ScaleSpeed_Y, ScaleRate_Y);
+            scale.x = FirstScale.x + Mathf.PingPong((Time.time - activeTime) * ScaleSpeed_X, ScaleRate_X);
+            scale.y = FirstScale.y + Mathf.PingPong((Time.time - activeTime) * ScaleSpeed_Y, ScaleRate_Y);
             transform.localScale = new Vector3(scale.x, scale.y, 1);
 
             if (canRotate)

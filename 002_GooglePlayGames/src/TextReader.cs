@@ -28,52 +28,44 @@ public class TextReader : MonoBehaviour {
 
         if (PlayerPrefs.GetInt("Language") == 0)
         {
-            myText.text = lang.Texts[textCode - 1].english;
-            myText.font = EnFont;
+            ShowText(lang.Texts[textCode - 1].english, EnFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 1)
         {
-            myText.text = lang.Texts[textCode - 1].spanish;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].spanish, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 2)
         {
-            myText.text = lang.Texts[textCode - 1].portuguese;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].portuguese, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 3)
         {
-            myText.text = lang.Texts[textCode - 1].germany;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].germany, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 4)
         {
-            myText.text = lang.Texts[textCode - 1].french;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].french, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 5)
         {
-            myText.text = lang.Texts[textCode - 1].korean;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].korean, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 6)
         {
-            myText.text = lang.Texts[textCode - 1].vietnamese;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].vietnamese, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 7)
         {
             // Persian text is reshaped by ArabicFixer before display so the letters join and run
             // in the right direction.
-            myText.text = ArabicFixer.Fix(lang.Texts[textCode - 1].Persian, true, true);
-            myText.font = OtherFont;
+            ShowText(ArabicFixer.Fix(lang.Texts[textCode - 1].Persian, true, true), OtherFont);
         }
 
     }
@@ -87,50 +79,42 @@ public class TextReader : MonoBehaviour {
 
         if (PlayerPrefs.GetInt("Language") == 0)
         {
-            myText.text = lang.Texts[textCode - 1].english;
-            myText.font = EnFont;
+            ShowText(lang.Texts[textCode - 1].english, EnFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 1)
         {
-            myText.text = lang.Texts[textCode - 1].spanish;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].spanish, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 2)
         {
-            myText.text = lang.Texts[textCode - 1].portuguese;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].portuguese, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 3)
         {
-            myText.text = lang.Texts[textCode - 1].germany;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].germany, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 4)
         {
-            myText.text = lang.Texts[textCode - 1].french;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].french, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 5)
         {
-            myText.text = lang.Texts[textCode - 1].korean;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].korean, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 6)
         {
-            myText.text = lang.Texts[textCode - 1].vietnamese;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].vietnamese, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 7)
         {
-            myText.text = ArabicFixer.Fix(lang.Texts[textCode - 1].Persian, true, true);
-            myText.font = OtherFont;
+            ShowText(ArabicFixer.Fix(lang.Texts[textCode - 1].Persian, true, true), OtherFont);
         }
 
     }
@@ -144,52 +128,61 @@ public class TextReader : MonoBehaviour {
 
         if (PlayerPrefs.GetInt("Language") == 0)
         {
-            myText.text = lang.Texts[textCode - 1].english;
-            myText.font = EnFont;
+            ShowText(lang.Texts[textCode - 1].english, EnFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 1)
         {
-            myText.text = lang.Texts[textCode - 1].spanish;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].spanish, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 2)
         {
-            myText.text = lang.Texts[textCode - 1].portuguese;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].portuguese, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 3)
         {
-            myText.text = lang.Texts[textCode - 1].germany;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].germany, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 4)
         {
-            myText.text = lang.Texts[textCode - 1].french;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].french, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 5)
         {
-            myText.text = lang.Texts[textCode - 1].korean;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].korean, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 6)
         {
-            myText.text = lang.Texts[textCode - 1].vietnamese;
-            myText.font = OtherFont;
+            ShowText(lang.Texts[textCode - 1].vietnamese, OtherFont);
         }
 
         if (PlayerPrefs.GetInt("Language") == 7)
         {
-            myText.text = ArabicFixer.Fix(lang.Texts[textCode - 1].Persian, true, true);
-            myText.font = OtherFont;
+            ShowText(ArabicFixer.Fix(lang.Texts[textCode - 1].Persian, true, true), OtherFont);
         }
 
+    }
+
+    /// <summary>
+    /// Puts the text and font on the UI text, or on the mesh where isUI is false.
+    /// </summary>
+    void ShowText(string text, Font font)
+    {
+        if (isUI)
+        {
+            myText.text = text;
+            myText.font = font;
+        }
+        else
+        {
+            myMesh.text = text;
+            myMesh.font = font;
+        }
     }
 
 }

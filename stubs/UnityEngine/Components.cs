@@ -29,7 +29,7 @@ namespace UnityEngine
     }
 
     public class SpriteRenderer : Behaviour { public Color color = Color.white; }
-    public class TextMesh : Component { public string text; public Color color = Color.white; }
+    public class TextMesh : Component { public string text; public Font font; public Color color = Color.white; }
     public class Camera : Behaviour { public Color backgroundColor; }
     public class Animator : Behaviour { public string state; public void Play(string stateName, int layer) => state = stateName; }
     public class Material : Object { public Color color; }
