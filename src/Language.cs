@@ -44,46 +44,46 @@ public class Language : MonoBehaviour
         if(PlayerPrefs.GetInt("LanguageSet") == 0)
         {
 
-            WWW myExtIPWWW = new WWW(CountryLookupUrl);
-            yield return myExtIPWWW;
-            string myExtIP = myExtIPWWW.text;
+            WWW countryLookup = new WWW(CountryLookupUrl);
+            yield return countryLookup;
+            string country = countryLookup.text;
 
             PlayerPrefs.SetInt("LanguageSet", 1);
 
             // Only the country_name field is kept, so a region or city named after a country
             // (New Mexico) is not taken for it.
-            int countryAt = myExtIP.IndexOf("\"country_name\"");
-            myExtIP = countryAt > -1 ? myExtIP.Substring(countryAt).Split(',')[0] : "";
+            int countryAt = country.IndexOf("\"country_name\"");
+            country = countryAt > -1 ? country.Substring(countryAt).Split(',')[0] : "";
 
             // Matches country names anywhere in that field. Checks run in order and a later
             // match overwrites an earlier one; with no match the stored language stays at its
             // default of 0 (english).
-            if (myExtIP.IndexOf("Spain") > -1 || myExtIP.IndexOf("Argentina") > -1 || myExtIP.IndexOf("Colombia") > -1 || myExtIP.IndexOf("Mexico") > -1)
+            if (country.IndexOf("Spain") > -1 || country.IndexOf("Argentina") > -1 || country.IndexOf("Colombia") > -1 || country.IndexOf("Mexico") > -1)
             {
                 PlayerPrefs.SetInt("Language", 1);
             }
 
-            if (myExtIP.IndexOf("Brazil") > -1 || myExtIP.IndexOf("Portugal") > -1)
+            if (country.IndexOf("Brazil") > -1 || country.IndexOf("Portugal") > -1)
             {
                 PlayerPrefs.SetInt("Language", 2);
             }
 
-            if (myExtIP.IndexOf("Germany") > -1)
+            if (country.IndexOf("Germany") > -1)
             {
                 PlayerPrefs.SetInt("Language", 3);
             }
 
-            if (myExtIP.IndexOf("France") > -1)
+            if (country.IndexOf("France") > -1)
             {
                 PlayerPrefs.SetInt("Language", 4);
             }
 
-            if (myExtIP.IndexOf("Korea") > -1)
+            if (country.IndexOf("Korea") > -1)
             {
                 PlayerPrefs.SetInt("Language", 5);
             }
 
-            if (myExtIP.IndexOf("Vietnam") > -1)
+            if (country.IndexOf("Vietnam") > -1)
             {
                 PlayerPrefs.SetInt("Language", 6);
             }

@@ -76,7 +76,7 @@ public class MenuManager : MonoBehaviour {
 	private Animator MessageMenuAnimator;
 	
 	private bool isExitPanel;
-	private bool SharePanleOpen;
+	private bool SharePanelOpen;
 	
 	static bool OpenGame = false;
 		
@@ -188,7 +188,7 @@ public class MenuManager : MonoBehaviour {
 		{
 			if(Input.GetKeyDown(KeyCode.Escape))
 			{
-				if(SharePanleOpen)
+				if(SharePanelOpen)
 				{
 					HideShareMenu();
 				}
@@ -503,13 +503,13 @@ public class MenuManager : MonoBehaviour {
 	
 	void ShowShareMenu()
 	{
-		SharePanleOpen = true;
+		SharePanelOpen = true;
 		ShareMenu.SetActive(true);
 	}
 	
 	public void HideShareMenu()
 	{
-		SharePanleOpen = false;
+		SharePanelOpen = false;
 		ShareMenu.SetActive(false);
 	}
 

@@ -32,7 +32,7 @@ public class MyPlayer : MonoBehaviour {
 	private Color[] ColorSet3;
 	
 	private float GravityS;
-	private float FirsPos;
+	private float FirstHeight;
 	private Rigidbody2D Body;
 	private int FloorTextNumber;
 	private AudioFxManager AudioFX;
@@ -63,7 +63,7 @@ public class MyPlayer : MonoBehaviour {
 		GravityS = Body.gravityScale;
 		Body.gravityScale = 0;
 		FirstPos = new Vector2(transform.position.x, transform.position.y);
-		FirsPos = transform.position.y;
+		FirstHeight = transform.position.y;
 	}
 	
 	public void GameStart()
@@ -97,10 +97,10 @@ public class MyPlayer : MonoBehaviour {
 		
 		// Taps are ignored for the first 0.5 s after launch, so the opening impulse is not
 		// overwritten.
-		Invoke("unDisablePlaye", 0.5f);
+		Invoke("EnablePlayer", 0.5f);
 	}
 	
-	void unDisablePlaye()
+	void EnablePlayer()
 	{
 		PlayerDisable = false;
 	}
@@ -120,7 +120,7 @@ public class MyPlayer : MonoBehaviour {
 		{
 			// Each 3 world units climbed is one floor; the score only rises, so falling never
 			// lowers it.
-			int Floor = Mathf.FloorToInt((transform.position.y - FirsPos) / 3.0f);
+			int Floor = Mathf.FloorToInt((transform.position.y - FirstHeight) / 3.0f);
 			if(Floor > GameManager.Score)
 			{
 				GameManager.Score = Floor;

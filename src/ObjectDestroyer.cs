@@ -5,18 +5,18 @@ using UnityEngine;
 public class ObjectDestroyer : MonoBehaviour {
 
 	public int Dist = 35;
-	private Transform _Player;
+	private Transform _Camera;
 	
 	public virtual void Start()
 	{
-		_Player = GameObject.FindWithTag("MainCamera").transform;
+		_Camera = GameObject.FindWithTag("MainCamera").transform;
 	}
 	
 	public virtual void Check()
 	{
 		// For example, camera y 100 and object y 60 gives 40, which is over 35, so the object is
 		// destroyed.
-		if (_Player.position.y - transform.position.y > Dist) {
+		if (_Camera.position.y - transform.position.y > Dist) {
 			Destroy(gameObject);
 		}
 	}
