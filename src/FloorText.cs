@@ -12,19 +12,18 @@ public class FloorText : MonoBehaviour {
 	/// </summary>
 	public virtual void OnTriggerEnter2D ( Collider2D other ) {
 		if (other.CompareTag("Ball") && Signal == false) {
-			(GetComponent (typeof(Collider2D)) as Collider2D).enabled = false;
-			float selfAlpha = 0.95f;
-			Color myColor = (GetComponent(typeof(TextMesh)) as TextMesh).color;
-        	myColor.a = selfAlpha;
-			(GetComponent(typeof(TextMesh)) as TextMesh).color = myColor;
+			GetComponent<Collider2D>().enabled = false;
+			Color myColor = GetComponent<TextMesh>().color;
+        	myColor.a = 0.95f;
+			GetComponent<TextMesh>().color = myColor;
 		}
 	}
 	
 	public virtual void GetText(int t) {
-		(GetComponent(typeof(TextMesh)) as TextMesh).text = "Floor "+t;
+		GetComponent<TextMesh>().text = "Floor "+t;
 		// Multiples of 100 turn translucent yellow. Floor 0 is left out, since 0 % 100 is also 0.
 		if (t%100 == 0 && t!=0) {
-			(GetComponent(typeof(TextMesh)) as TextMesh).color = new Color(1,1,0,0.35f);
+			GetComponent<TextMesh>().color = new Color(1,1,0,0.35f);
 			BigScore = true;
 		}
 	}

@@ -126,7 +126,7 @@ public class MyPlayer : MonoBehaviour {
 				GameManager.Score = Floor;
 			}
 		
-			if(Mathf.Floor(Floor) % 10 == 0 && FloorTextNumber <= Floor)
+			if(Floor % 10 == 0 && FloorTextNumber <= Floor)
 			{
 			}
 		}

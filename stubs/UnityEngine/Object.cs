@@ -58,7 +58,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         public void SetActive(bool value)
         {
@@ -84,7 +83,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         internal Component Copy() => (Component)MemberwiseClone();
     }
 
