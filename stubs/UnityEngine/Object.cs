@@ -1,6 +1,5 @@
 // Stands in for Unity's scene objects: Object, GameObject, Component, Behaviour, MonoBehaviour and
 // Transform, holding what the game's scripts read and write. Engine.cs runs them.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
